@@ -51,9 +51,9 @@ namespace BarcodeSample
     private bool SaveEnabled = true;
     private bool AmazonSaveEnabled =  true;
     private System.Text.Encoding itemFileCode = System.Text.Encoding.Unicode;
-    private string itemFileName = Application.StartupPath + @"\items.txt";
-    private string amazonFileName = Application.StartupPath + @"\amazon.txt";
-    private string noImageFileName = Application.StartupPath + @"\noimage.jpg";
+    private string itemFileName = Path.Combine(Application.StartupPath, "items.txt");
+    private string amazonFileName = Path.Combine(Application.StartupPath, "amazon.txt");
+    private string noImageFileName = Path.Combine(Application.StartupPath, "noimage.jpg");
     private Hashtable itemHolder = new Hashtable();
     private bool listBoxChanging = false;
     private bool listBoxDeleting = false;
