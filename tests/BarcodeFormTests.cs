@@ -11,14 +11,14 @@ namespace Tests
     /// BarcodeForm as the program builds it. Its files live in the program's folder, which for a
     /// form made in the test host is the host's folder: each test starts and ends with them gone.
     /// </summary>
-    public class BarcodeFormTests : IDisposable
+    public abstract class BarcodeFormTest : IDisposable
     {
         public static readonly string ItemsFile = Path.Combine(Application.StartupPath, "items.txt");
         public static readonly string AmazonFile = Path.Combine(Application.StartupPath, "amazon.txt");
         private static readonly string NoImageFile = Path.Combine(Application.StartupPath, "noimage.jpg");
         private bool copiedNoImage = false;
 
-        public BarcodeFormTests()
+        protected BarcodeFormTest()
         {
             File.Delete(ItemsFile);
             File.Delete(AmazonFile);
@@ -60,6 +60,10 @@ namespace Tests
             return Ui.Get<Control>(form, box).Text;
         }
 
+    }
+
+    public class BarcodeFormTests : BarcodeFormTest
+    {
         [Fact]
         public void TypingAppendsDigitsEscClearsAndAnEndedEntryStartsOver()
         {

@@ -850,7 +850,9 @@ namespace BarcodeSample
         HttpWebRequest req = (HttpWebRequest)WebRequest.Create(item.imageURL);
         HttpWebResponse res = (HttpWebResponse) req.GetResponse();
         System.IO.Stream stream = res.GetResponseStream();
-        System.Drawing.Image img = System.Drawing.Image.FromStream(stream);
+        // A copy, so that the response can be closed and its connection freed for the next lookup.
+        System.Drawing.Image img = new Bitmap(System.Drawing.Image.FromStream(stream));
+        res.Close();
         // A 1x1 image from the service is treated as having no cover, and the local placeholder is
         // shown in its place.
         if (img.Width == 1 && img.Height == 1) 
