@@ -1,6 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
+using System.Threading;
 using System.Windows.Forms;
 using barcodesample;
 using EaseSoftBarcode;
@@ -15,6 +18,9 @@ namespace Tests
     public class Form1Tests : IDisposable
     {
         private Form1 form = new Form1();
+        private int pages = 0;
+        private int ticks = 0;
+        private bool previewShown = false;
         private string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 
         public Form1Tests()
@@ -155,6 +161,62 @@ namespace Tests
             Assert.False(barcode.ShowText || barcode.AddCheckDigit || barcode.AddCheckDigitToText);
             Assert.Equal(Rotation.OneEightyDegree, barcode.Rotation);
             Assert.Equal("Note", barcode.TopComment);
+        }
+
+        [Fact]
+        public void PrintWritesAPageThatHoldsTheBarcode()
+        {
+            // The stand-in printer writes each job to a PDF file in $HOME/PDF.
+            DirectoryInfo folder = new DirectoryInfo(Path.Combine(Environment.GetEnvironmentVariable("HOME"), "PDF"));
+            folder.Create();
+            int before = folder.GetFiles("*.pdf").Length;
+            this.CreateCode39();
+            Ui.Click(this.form, "button_print_Click");
+            for (int i = 0; i < 300 && folder.GetFiles("*.pdf").Length == before; i++) Thread.Sleep(100);
+            FileInfo[] files = folder.GetFiles("*.pdf");
+            Assert.True(files.Length > before, "no PDF was written");
+            Array.Sort(files, new Comparison<FileInfo>(ByTime));
+            Thread.Sleep(1000);
+
+            Process.Start("pdftoppm", "-r 150 -png -singlefile \"" + files[files.Length - 1].FullName + "\" \"" + this.path + "\"").WaitForExit();
+            Assert.Equal("HELLO-39", Read(new Bitmap(new MemoryStream(File.ReadAllBytes(this.path + ".png")))));
+            File.Delete(this.path + ".png");
+        }
+
+        private static int ByTime(FileInfo a, FileInfo b)
+        {
+            return a.LastWriteTimeUtc.CompareTo(b.LastWriteTimeUtc);
+        }
+
+        [Fact]
+        public void PreviewShowsOnePage()
+        {
+            this.CreateCode39();
+            Ui.Get<PrintDocument>(this.form, "printDocument1").PrintPage += new PrintPageEventHandler(this.CountPage);
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 200;
+            timer.Tick += new EventHandler(this.ClosePreview);
+            timer.Start();
+            Ui.Click(this.form, "button_printpreview_Click");
+            timer.Dispose();
+            Assert.True(this.previewShown);
+            Assert.Equal(1, this.pages);
+        }
+
+        private void CountPage(object sender, PrintPageEventArgs e)
+        {
+            this.pages++;
+        }
+
+        private void ClosePreview(object sender, EventArgs e)
+        {
+            PrintPreviewDialog dialog = Ui.Get<PrintPreviewDialog>(this.form, "printPreviewDialog1");
+            this.ticks++;
+            if (dialog.Visible) this.previewShown = true;
+            // The page is waited for up to ten seconds.
+            if (this.pages == 0 && this.ticks < 50) return;
+            ((System.Windows.Forms.Timer)sender).Stop();
+            dialog.Close();
         }
     }
 }
