@@ -233,22 +233,23 @@ namespace EaseSoftBarcode
 			get
 			{
 				Bitmap picture = new Bitmap(Math.Max(1, this.Width * this.resolutionDPI / 96), Math.Max(1, this.Height * this.resolutionDPI / 96));
-				picture.SetResolution(this.resolutionDPI, this.resolutionDPI);
 				Graphics g = Graphics.FromImage(picture);
 				SolidBrush brush = new SolidBrush(this.ForeColor);
-				// The font's points are taken at ResolutionDPI, as the bars are.
-				Font font = new Font(this.Font.FontFamily, this.Font.SizeInPoints * this.resolutionDPI / 72, this.Font.Style, GraphicsUnit.Pixel);
+				Font font = null;
 				g.PageUnit = GraphicsUnit.Pixel;
 				g.Clear(this.BackColor);
 				try
 				{
+					picture.SetResolution(this.resolutionDPI, this.resolutionDPI);
+					// The font's points are taken at ResolutionDPI, as the bars are.
+					font = new Font(this.Font.FontFamily, this.Font.SizeInPoints * this.resolutionDPI / 72, this.Font.Style, GraphicsUnit.Pixel);
 					this.Draw(g, brush, font);
 				}
 				catch (Exception e)
 				{
-					g.DrawString(e.Message, font, brush, this.Dots(this.leftMargin), this.Dots(this.topMargin));
+					g.DrawString(e.Message, font == null ? this.Font : font, brush, this.Dots(this.leftMargin), this.Dots(this.topMargin));
 				}
-				font.Dispose();
+				if (font != null) font.Dispose();
 				brush.Dispose();
 				g.Dispose();
 
