@@ -55,6 +55,15 @@ namespace Tests
             Key(form, Keys.Enter);
         }
 
+        /// <summary>
+        /// Fills in the associate ID and token, as a lookup needs.
+        /// </summary>
+        internal static void SignIn(BarcodeForm form)
+        {
+            Ui.Get<TextBox>(form, "textBoxAmazonId").Text = "assoc-22";
+            Ui.Get<TextBox>(form, "textBoxAmazonToken").Text = "TOKEN1";
+        }
+
         internal static string Text(BarcodeForm form, string box)
         {
             return Ui.Get<Control>(form, box).Text;
@@ -102,8 +111,7 @@ namespace Tests
             {
                 Enter(form, "9784061234567");
                 Assert.StartsWith("Error: アマゾンIDとTokenを入力してください．", Text(form, "textBoxMessage"));
-                Ui.Get<TextBox>(form, "textBoxAmazonId").Text = "id";
-                Ui.Get<TextBox>(form, "textBoxAmazonToken").Text = "token";
+                SignIn(form);
                 Enter(form, "4901234567894");
                 Assert.Equal("EAN", Text(form, "textBoxKind"));
                 Assert.StartsWith("Error: EAN/JANコードの検索は扱えません．", Text(form, "textBoxMessage"));
@@ -118,8 +126,7 @@ namespace Tests
         {
             using (BarcodeForm form = Open())
             {
-                Ui.Get<TextBox>(form, "textBoxAmazonId").Text = "id";
-                Ui.Get<TextBox>(form, "textBoxAmazonToken").Text = "token";
+                SignIn(form);
                 Enter(form, "4901234567894");
                 Assert.DoesNotContain("\r\nEAN\r\n", Text(form, "textBoxMessage"));
                 Ui.Get<CheckBox>(form, "checkBoxDebug").Checked = true;
@@ -166,8 +173,7 @@ namespace Tests
         {
             using (BarcodeForm form = Open())
             {
-                Ui.Get<TextBox>(form, "textBoxAmazonId").Text = "assoc-22";
-                Ui.Get<TextBox>(form, "textBoxAmazonToken").Text = "TOKEN1";
+                SignIn(form);
             }
             Assert.Equal("assoc-22\tTOKEN1", File.ReadAllText(AmazonFile).TrimEnd());
             using (BarcodeForm form = Open())

@@ -40,8 +40,7 @@ namespace Tests
         private static BarcodeForm OpenSignedIn()
         {
             BarcodeForm form = Open();
-            Ui.Get<TextBox>(form, "textBoxAmazonId").Text = "assoc-22";
-            Ui.Get<TextBox>(form, "textBoxAmazonToken").Text = "TOKEN1";
+            SignIn(form);
             return form;
         }
 
