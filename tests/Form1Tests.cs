@@ -101,11 +101,39 @@ namespace Tests
         }
 
         [Fact]
-        public void CopyReturnsAndALaterSaveStillReads()
+        public void CopiedBarcodeIsHandedToAnotherProgramThatAsksForIt()
         {
             this.CreateCode39();
             Ui.Click(this.form, "button1_Click");
-            Assert.Equal("HELLO-39", Read(new Bitmap(new MemoryStream(this.Save(4)))));
+            Application.DoEvents();
+            ProcessStartInfo info = new ProcessStartInfo("xclip", "-selection clipboard -t BITMAP -o");
+            info.UseShellExecute = false;
+            info.RedirectStandardOutput = true;
+            Process xclip = Process.Start(info);
+            Exception pumped = null;
+            DateTime end = DateTime.Now.AddSeconds(20);
+            try
+            {
+                while (!xclip.HasExited && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+            }
+            catch (Exception e)
+            {
+                pumped = e;
+            }
+            if (!xclip.HasExited)
+            {
+                xclip.Kill();
+            }
+            xclip.WaitForExit();
+            MemoryStream output = new MemoryStream();
+            xclip.StandardOutput.BaseStream.CopyTo(output);
+            Assert.Null(pumped);
+            Assert.Equal(0, xclip.ExitCode);
+            Assert.NotEmpty(output.ToArray());
         }
 
         [Fact]

@@ -857,7 +857,6 @@ namespace barcodesample
 
 			// Passing true keeps the data on the clipboard after the application exits.
 			Clipboard.SetDataObject(IData,true);
-			bitmap1.Dispose();	
 		}	
 
 		private void button_Createbarcode_Click(object sender, System.EventArgs e)
