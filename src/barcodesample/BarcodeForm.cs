@@ -851,7 +851,9 @@ namespace BarcodeSample
         HttpWebResponse res = (HttpWebResponse) req.GetResponse();
         System.IO.Stream stream = res.GetResponseStream();
         // A copy, so that the response can be closed and its connection freed for the next lookup.
-        System.Drawing.Image img = new Bitmap(System.Drawing.Image.FromStream(stream));
+        System.Drawing.Image downloaded = System.Drawing.Image.FromStream(stream);
+        System.Drawing.Image img = new Bitmap(downloaded);
+        downloaded.Dispose();
         res.Close();
         // A 1x1 image from the service is treated as having no cover, and the local placeholder is
         // shown in its place.
