@@ -144,6 +144,10 @@ namespace Tests
             {
                 ListBox list = Ui.Get<ListBox>(form, "listBoxItems");
                 Assert.Equal(2, list.Items.Count);
+                list.Focus();
+                Application.DoEvents();
+                Key(form, Keys.Delete);
+                Assert.Equal(2, list.Items.Count);
                 list.SelectedItem = "4061234560";
                 Assert.Equal("A1", Text(form, "textBoxASIN"));
                 Assert.Equal("Title One", Text(form, "textBoxTitle"));

@@ -18,12 +18,18 @@ namespace Tests
     {
         private ProductService.ProductService service;
 
-        public ServiceFixture()
+        public static int FreePort()
         {
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
+            return port;
+        }
+
+        public ServiceFixture()
+        {
+            int port = FreePort();
             this.service = new ProductService.ProductService(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "catalog.xml"));
             this.service.Start(port);
             WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
@@ -88,7 +94,7 @@ namespace Tests
         [Fact]
         public void MissesBlankCoversAndStoredItems()
         {
-            File.WriteAllText(ItemsFile, "0306406152\tA1\tStored Title\t\t\t\t\t\r\n", Encoding.Unicode);
+            File.WriteAllText(ItemsFile, "0306406152\tA1\tStored Title\t\t\t\t\thttp://images.amazon.com/images/P/0306406152.01.LZZZZZZZ.jpg\r\n", Encoding.Unicode);
             using (BarcodeForm form = OpenSignedIn())
             {
                 Enter(form, "9780939860418");
@@ -99,6 +105,26 @@ namespace Tests
                 Enter(form, "9780306406157");
                 Assert.Equal("Stored Title", Text(form, "textBoxTitle"));
                 Assert.Equal(2, Ui.Get<ListBox>(form, "listBoxItems").Items.Count);
+                Enter(form, "978030640");
+                Assert.StartsWith("Error: There are no exact matches for the search.", Text(form, "textBoxMessage"));
+
+                // With the service unreachable, a lookup and a stored item's cover are reported.
+                IWebProxy proxy = WebRequest.DefaultWebProxy;
+                WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + ServiceFixture.FreePort());
+                try
+                {
+                    TextBox message = Ui.Get<TextBox>(form, "textBoxMessage");
+                    message.Text = "";
+                    Enter(form, "025192704154");
+                    Assert.StartsWith("Error: ", message.Text);
+                    message.Text = "";
+                    Ui.Get<ListBox>(form, "listBoxItems").SelectedItem = "0306406152";
+                    Assert.StartsWith("Error: ", message.Text);
+                }
+                finally
+                {
+                    WebRequest.DefaultWebProxy = proxy;
+                }
             }
         }
     }

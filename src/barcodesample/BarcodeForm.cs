@@ -790,10 +790,10 @@ namespace BarcodeSample
     private bool BarCodeDecodeISBN(ref string barcode)
     {
       // バーコードをISBNに変換する
-      if (barcode .StartsWith("978"))
+      if (barcode .StartsWith("978") && barcode.Length >= 12)
       {
         // Drops the 978 prefix and the EAN check digit, keeping the nine ISBN body digits. A code
-        // shorter than 12 characters makes Substring throw.
+        // shorter than 12 characters is searched as it is.
         barcode = barcode.Substring(3, 9);
 
         int value1 = 0;
@@ -875,8 +875,8 @@ namespace BarcodeSample
     private bool ResizeImageSize(PictureBox box, ref System.Drawing.Image image)
     {
       bool changed = false;
-      int changedHeight = 0;
-      int changedWidth = 0;
+      int changedHeight = image.Height;
+      int changedWidth = image.Width;
 
       // リサイズ
       if (image.Width > box.Width)
@@ -885,9 +885,9 @@ namespace BarcodeSample
         changedWidth = box.Width;
         changed = true;
       }
-      if (image.Height > box.Height)
+      if (changedHeight > box.Height)
       {
-        changedWidth = (int)(image.Width * ((float)box.Height / (float)image.Height));
+        changedWidth = (int)(changedWidth * ((float)box.Height / (float)changedHeight));
         changedHeight = box.Height;
         changed = true;
       }
@@ -913,7 +913,14 @@ namespace BarcodeSample
       if (e.KeyCode == System.Windows.Forms.Keys.Enter)
       {
         string result = "";
-        this.Search(this.textBoxId.Text, ref result, this.textBoxAmazonId.Text, this.textBoxAmazonToken.Text);
+        try
+        {
+          this.Search(this.textBoxId.Text, ref result, this.textBoxAmazonId.Text, this.textBoxAmazonToken.Text);
+        }
+        catch(WebException ex)
+        {
+          PrintError(ex.Message);
+        }
 
         inputEndFlag = true;
         textBoxIdUpdating = false;
@@ -938,7 +945,7 @@ namespace BarcodeSample
         if (listBoxDeleting) return;
 
         // 履歴リストボックスの選択中アイテムを削除
-        if (this.listBoxItems.Focused)
+        if (this.listBoxItems.Focused && this.listBoxItems.SelectedItem != null)
         {
           this.listBoxDeleting = true;
 
@@ -1046,7 +1053,14 @@ namespace BarcodeSample
       if (this.itemHolder.Contains(id))
       {
         Item item = (Item)this.itemHolder[id];
-        this.UpdateComponents(item);
+        try
+        {
+          this.UpdateComponents(item);
+        }
+        catch(WebException ex)
+        {
+          PrintError(ex.Message);
+        }
       }
       else
       {
@@ -1058,7 +1072,7 @@ namespace BarcodeSample
 
     private void PrintMessage(string m, params object[] args)
     {      
-      string message = string.Format(m, args);
+      string message = args.Length > 0 ? string.Format(m, args) : m;
 
       this.textBoxMessage.Text = message + "\r\n" + this.textBoxMessage.Text;
     }
