@@ -21,6 +21,7 @@ namespace Tests
         private int pages = 0;
         private int ticks = 0;
         private bool previewShown = false;
+        private int messages = 0;
         private string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
 
         public Form1Tests()
@@ -69,6 +70,32 @@ namespace Tests
             return File.ReadAllBytes(this.path);
         }
 
+        /// <summary>
+        /// Clicks a button, closing each message box it shows.
+        /// </summary>
+        private void ClickClosingMessages(string handler)
+        {
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
+            timer.Interval = 200;
+            timer.Tick += new EventHandler(this.CloseMessage);
+            timer.Start();
+            Ui.Click(this.form, handler);
+            timer.Dispose();
+        }
+
+        private void CloseMessage(object sender, EventArgs e)
+        {
+            foreach (Form open in Application.OpenForms)
+            {
+                if (open.Modal)
+                {
+                    this.messages++;
+                    open.Close();
+                    return;
+                }
+            }
+        }
+
         private static string Read(Bitmap bitmap)
         {
             BarcodeReader reader = new BarcodeReader();
@@ -98,6 +125,9 @@ namespace Tests
             this.Set("comboBox_Format", "Pcx");
             byte[] bmp = this.Save(-1);
             Assert.Equal("BM", "" + (char)bmp[0] + (char)bmp[1]);
+            this.Set("textBox_Path", Path.Combine(this.path, "missing.png"));
+            this.ClickClosingMessages("button_save_Click");
+            Assert.Equal(1, this.messages);
         }
 
         [Fact]
@@ -176,7 +206,7 @@ namespace Tests
             this.Select("comboBox_Addcheckdigittotext", 1);
             this.Select("comboBox_Rotation", 2);
             this.Set("textBox_Topcomment", "Note");
-            Ui.Click(this.form, "button_Createbarcode_Click");
+            this.ClickClosingMessages("button_Createbarcode_Click");
 
             Assert.Equal(14, barcode.Font.SizeInPoints);
             Assert.Equal(300, barcode.ResolutionDPI);

@@ -805,7 +805,14 @@ namespace barcodesample
 			}
 			// The format comes only from the combo box, whatever extension the path has. With the
 			// default "c:\test.jpg" and Png selected, the file holds PNG data under a .jpg name.
-			easeWinControl1.Picture.Save(textBox_Path.Text,picFormat);
+			try
+			{
+				easeWinControl1.Picture.Save(textBox_Path.Text,picFormat);
+			}
+			catch(Exception ex)
+			{
+				MessageBox.Show(ex.Message); 
+			}
 		}
 
 		/// <summary>
@@ -823,6 +830,7 @@ namespace barcodesample
 			try
 			{
 				// Both preview and print draw their pages through PrintPageEventHandler.
+				printDocument1.PrintPage -=new PrintPageEventHandler(this.PrintPageEventHandler); 
 				printDocument1.PrintPage +=new PrintPageEventHandler(this.PrintPageEventHandler); 
 				printPreviewDialog1.Document=printDocument1;
 				printDocument1.DocumentName=" EaseSoft Barcode Print Test";
@@ -838,6 +846,7 @@ namespace barcodesample
 		{
 			try
 			{
+				printDocument1.PrintPage -=new PrintPageEventHandler(this.PrintPageEventHandler); 
 				printDocument1.PrintPage +=new PrintPageEventHandler(this.PrintPageEventHandler); 
 				printDocument1.DocumentName=" EaseSoft Barcode Print Test";
 				printDocument1.Print();
@@ -906,10 +915,10 @@ namespace barcodesample
 			// Each conversion can throw, and the first failure ends this block. The settings
 			// already made stay applied and every later one keeps its previous value. For example,
 			// "abc" in the ratio box keeps the new font but leaves resolution, size, bar sizes and
-			// margins unchanged. The empty catch shows nothing to the user.
+			// margins unchanged. The catch shows the error to the user.
 			try{
 				fontsize=System.Convert.ToInt32(textBox_Fontsize.Text);
-				easeWinControl1.Font=new Font(comboBox_Fontname.Text,fontsize);
+				easeWinControl1.Font=new Font(comboBox_Fontname.Text.Split(',')[0].Trim(),fontsize);
 				easeWinControl1.Ratio=System.Convert.ToInt32(textBox_Ratio.Text);				
 				easeWinControl1.ResolutionDPI=System.Convert.ToInt32(textBox_Resolution.Text);	
 				int iheight=System.Convert.ToInt32(textBox_Height.Text);
@@ -925,8 +934,9 @@ namespace barcodesample
 				easeWinControl1.TopCommentTopMargin=System.Convert.ToDouble(textBox_Topcommenttopmargin.Text);
 				easeWinControl1.TopCommentLeftMargin=System.Convert.ToDouble(textBox_Topcommentleftmargin.Text);
 			}
-			catch
+			catch(Exception ex)
 			{
+				MessageBox.Show(ex.Message); 
 			}
 			// Color.FromName works on names that are not in the list, such as the "Black" default.
 			easeWinControl1.ForeColor=Color.FromName(comboBox_Forecolor.Text);
