@@ -479,13 +479,11 @@ namespace BarcodeSample
       SetBarcodeType(type);
 
       //サーチオプション
-      string[] spaceNames = new string[]{
+      string[] spaces = new string[]{
       "http://xml.amazon.com/onca/xml3?t="+amazonId+"&dev-t="+amazonToken+"&f=xml", 
       "http://xml.amazon.co.jp/onca/xml3?t="+amazonId+"&dev-t="+amazonToken+"&f=xml&locale=jp", 
       };
 
-      //アドレス格納
-      string[] spaces = spaceNames;
       XmlDocument xmlDoc = new XmlDocument();
 
       //ISBNの場合
@@ -535,19 +533,17 @@ namespace BarcodeSample
                                           @"&type=lite&mode=videogames&UpcSearch="
                                         };
         
-        //キー格納
-        string[] upcKey = upcKeys;
         PrintDebug("UPC");
         
         // The UPC searches use only the first service address and try each product mode until one
         // returns no ErrorMsg. A miss on every mode goes to the debug output, not to the error
         // output.
-        for (int i = 0; i<upcKey.Length; i++) 
+        for (int i = 0; i<upcKeys.Length; i++) 
         {
-          xmlDoc.Load( spaces[0] + upcKey[i] + barcode);
+          xmlDoc.Load( spaces[0] + upcKeys[i] + barcode);
 
           if (xmlDoc.SelectSingleNode("/ProductInfo/ErrorMsg") != null) {
-            if (i == upcKey.Length-1) PrintDebug(xmlDoc.SelectSingleNode("/ProductInfo/ErrorMsg").InnerText);
+            if (i == upcKeys.Length-1) PrintDebug(xmlDoc.SelectSingleNode("/ProductInfo/ErrorMsg").InnerText);
           } else {
             if (!this.itemHolder.Contains(barcode))  {
               ParseXML(xmlDoc, type);
@@ -621,7 +617,7 @@ namespace BarcodeSample
           XmlNode requestArgNode = requestArgsNodes[i];
           // An Arg with no "name" attribute would throw here; the catch below turns that into an
           // error message.
-          XmlAttribute requestNameAttribute = (XmlAttribute)requestArgNode.Attributes["name"];
+          XmlAttribute requestNameAttribute = requestArgNode.Attributes["name"];
           if (requestNameAttribute.InnerText == searchKey)
           {
             item.id = requestArgNode.Attributes["value"].InnerText;
