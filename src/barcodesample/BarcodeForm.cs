@@ -792,25 +792,25 @@ namespace BarcodeSample
         // shorter than 12 characters is searched as it is.
         barcode = barcode.Substring(3, 9);
 
-        int value1 = 0;
-        int value2 = 0;
+        int weightedSum = 0;
+        int checkDigit = 0;
         for (int i=0; i<9; i++)
         {
           // Digits 4..12 of a "978" code, weighted 1..9, give the ISBN-10 check digit mod 11,
           // where 10 is written as "X". For 4-06-123456, the sum
           // 4*1+0*2+6*3+1*4+2*5+3*6+4*7+5*8+6*9 = 176, and 176 % 11 = 0, giving "4061234560".
           // int.Parse throws on any non-digit in those nine places.
-          value1 = value1 + int.Parse(new String(barcode[i], 1)) * (i+1);
+          weightedSum = weightedSum + int.Parse(new String(barcode[i], 1)) * (i+1);
         }
-        value2 = value1 % 11;
+        checkDigit = weightedSum % 11;
 
-        if (value2 == 10)
+        if (checkDigit == 10)
         {
           barcode = barcode + "X"; 
         }
         else
         {
-          barcode = barcode + value2.ToString();
+          barcode = barcode + checkDigit.ToString();
         }
 
         return true;
@@ -971,7 +971,7 @@ namespace BarcodeSample
         string buff = (string)System.Windows.Forms.Clipboard.GetDataObject().GetData("UnicodeText");
         if (buff != null && buff != "")
         {
-          bool b = true;
+          bool accepted = true;
           for (int i=0; i<buff.Length; i++) 
           {
             // The paste is accepted only if every character is a digit, whitespace or separator.
@@ -979,12 +979,12 @@ namespace BarcodeSample
             if (!Char.IsNumber(buff,i))
               if (!Char.IsWhiteSpace(buff, i)) 
                 if (!Char.IsSeparator(buff, i)) 
-                  b = false;
+                  accepted = false;
 
-            if (b == false) break;
+            if (accepted == false) break;
           }
 
-          if (b == true)
+          if (accepted == true)
           {
             if (this.inputEndFlag == true)
             {
