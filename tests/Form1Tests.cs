@@ -71,13 +71,13 @@ namespace Tests
         }
 
         /// <summary>
-        /// Clicks a button, closing each message box it shows.
+        /// Clicks a button while a timer runs tick, which closes the dialogs the click shows.
         /// </summary>
-        private void ClickClosingMessages(string handler)
+        private void ClickWithTimer(string handler, EventHandler tick)
         {
             System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
             timer.Interval = 200;
-            timer.Tick += new EventHandler(this.CloseMessage);
+            timer.Tick += tick;
             timer.Start();
             Ui.Click(this.form, handler);
             timer.Dispose();
@@ -126,7 +126,7 @@ namespace Tests
             byte[] bmp = this.Save(-1);
             Assert.Equal("BM", "" + (char)bmp[0] + (char)bmp[1]);
             this.Set("textBox_Path", Path.Combine(this.path, "missing.png"));
-            this.ClickClosingMessages("button_save_Click");
+            this.ClickWithTimer("button_save_Click", new EventHandler(this.CloseMessage));
             Assert.Equal(1, this.messages);
         }
 
@@ -206,7 +206,7 @@ namespace Tests
             this.Select("comboBox_Addcheckdigittotext", 1);
             this.Select("comboBox_Rotation", 2);
             this.Set("textBox_Topcomment", "Note");
-            this.ClickClosingMessages("button_Createbarcode_Click");
+            this.ClickWithTimer("button_Createbarcode_Click", new EventHandler(this.CloseMessage));
 
             Assert.Equal(14, barcode.Font.SizeInPoints);
             Assert.Equal(300, barcode.ResolutionDPI);
@@ -251,12 +251,7 @@ namespace Tests
         {
             this.CreateCode39();
             Ui.Get<PrintDocument>(this.form, "printDocument1").PrintPage += new PrintPageEventHandler(this.CountPage);
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer();
-            timer.Interval = 200;
-            timer.Tick += new EventHandler(this.ClosePreview);
-            timer.Start();
-            Ui.Click(this.form, "button_printpreview_Click");
-            timer.Dispose();
+            this.ClickWithTimer("button_printpreview_Click", new EventHandler(this.ClosePreview));
             Assert.True(this.previewShown);
             Assert.Equal(1, this.pages);
         }
